@@ -23,7 +23,7 @@ namespace ProDeletor
 	    	eventLog = new EventLog();
     		if (newEventSource)
     		{
-	       eventLog.WriteEntry("New Eventsource 'ProDeletor' created", EventLogEntryType.Information);
+	       writeLogEntry("New Eventsource 'ProDeletor' created", EventLogEntryType.Information);
     		}
 		}
 

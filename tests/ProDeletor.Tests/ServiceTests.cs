@@ -1,0 +1,218 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Win32;
+using ProDeletor;
+using Xunit;
+
+// The window's tests share one display and the service's lock file, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ProDeletorTests
+{
+    /// <summary>
+    /// The service's jobs, through its classes as ProDeletorService joins them. A test calls
+    /// checkTasks itself rather than wait for the timer.
+    /// </summary>
+    public class ServiceTests : IDisposable
+    {
+        internal readonly string dir = Path.Combine(Path.GetTempPath(), "ProDeletorTests", Guid.NewGuid().ToString("N"));
+
+        public ServiceTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>
+        /// Makes a file whose access, write and creation times lie the given minutes back.
+        /// </summary>
+        internal static string oldFile(string path, int minutes)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, path);
+            DateTime time = DateTime.Now.AddMinutes(-minutes);
+            File.SetCreationTime(path, time);
+            File.SetLastWriteTime(path, time);
+            File.SetLastAccessTime(path, time);
+            return path;
+        }
+
+        /// <summary>
+        /// Waits out the last seconds of a minute, and the minute at midnight, which every
+        /// interval divides, so that checkTasks sees the minute that the test planned for.
+        /// </summary>
+        private static DateTime thisMinute()
+        {
+            DateTime now = DateTime.Now;
+            if (now.Second > 57 || (now.Hour == 0 && now.Minute == 0))
+            {
+                Thread.Sleep((61 - now.Second) * 1000);
+            }
+            return DateTime.Now;
+        }
+
+        internal static object field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Waits for a task's log file to say that its run is done, and returns the log.
+        /// </summary>
+        internal static string waitForRun(string logPath)
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                if (File.Exists(logPath) && File.ReadAllText(logPath).Contains("check is done"))
+                {
+                    return File.ReadAllText(logPath);
+                }
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("No run wrote " + logPath);
+        }
+
+        /// <summary>
+        /// One folder of a plan: masks *.log and *.tmp, recursion, empty folders removed, a keep
+        /// time of 1 day 1 hour 30 minutes by last write time, repeated every minute. Elements in
+        /// more come last and so override these.
+        /// </summary>
+        private string folder(string name, string more)
+        {
+            return "<folder path=\"" + Path.Combine(dir, name) + "\">"
+                + "<filemask value=\"*.log,*.tmp\"/><recursion value=\"true\"/><emptyfolders value=\"true\"/>"
+                + "<keepdays value=\"1\"/><keephours value=\"1\"/><keepminutes value=\"30\"/>"
+                + "<uselog value=\"true\"/><logpath value=\"" + Path.Combine(dir, name + ".txt") + "\"/>"
+                + "<mode value=\"1\"/><triggermode value=\"1\"/><triggertime value=\"0:1\"/>"
+                + "<testmode value=\"false\"/><archive value=\"false\"/>" + more + "</folder>";
+        }
+
+        private Controller readPlan(params string[] folders)
+        {
+            string plan = Path.Combine(dir, "plan.xml");
+            File.WriteAllText(plan, "<servicecontrol>" + string.Concat(folders) + "</servicecontrol>");
+            Controller controller = new Controller(plan);
+            controller.readControlFile();
+            return controller;
+        }
+
+        [Fact]
+        public void StartReadsThePlanThatTheRegistryNamesAndItsRunDeletesOldMatchingFiles()
+        {
+            string plan = Path.Combine(dir, "plan.xml");
+            File.WriteAllText(plan, "<servicecontrol>" + folder("data", "") + "</servicecontrol>");
+            string old = oldFile(Path.Combine(dir, "data", "old.log"), 1600);
+            string young = oldFile(Path.Combine(dir, "data", "young.log"), 1500);
+            string unmatched = oldFile(Path.Combine(dir, "data", "old.txt"), 1600);
+            string nested = oldFile(Path.Combine(dir, "data", "sub", "deeper", "old.tmp"), 1600);
+            string kept = oldFile(Path.Combine(dir, "data", "kept", "young.tmp"), 10);
+
+            const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\ProDeletor";
+            object before = Registry.GetValue(key, "ControlFile", null);
+            Registry.SetValue(key, "ControlFile", plan);
+            ProDeletorService service = new ProDeletorService();
+            try
+            {
+                typeof(ProDeletorService).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { new string[0] });
+            }
+            finally
+            {
+                Registry.SetValue(key, "ControlFile", before ?? "");
+            }
+            ((Controller)field(service, "controller")).checkTasks();
+            string log = waitForRun(Path.Combine(dir, "data.txt"));
+            typeof(ProDeletorService).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
+
+            Assert.False(File.Exists(old));
+            Assert.False(File.Exists(nested));
+            Assert.False(Directory.Exists(Path.Combine(dir, "data", "sub")));
+            Assert.True(File.Exists(young));
+            Assert.True(File.Exists(unmatched));
+            Assert.True(File.Exists(kept));
+            Assert.Contains("Deleting file " + old, log);
+            Assert.Contains("2 file(s) and 2 folder(s) deleted", log);
+        }
+
+        [Fact]
+        public void DailyTaskRunsAtItsMinuteOnItsWeekdaysOnly()
+        {
+            DateTime now = thisMinute();
+            int today = now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+            string daily = "<triggermode value=\"0\"/><triggertime value=\"" + now.Hour + ":" + now.Minute + "\"/>";
+            Controller controller = readPlan(
+                folder("today", daily + "<weekdays value=\"" + today + "\"/>"),
+                folder("tomorrow", daily + "<weekdays value=\"" + (today % 7 + 1) + "\"/>"),
+                folder("later", "<triggermode value=\"0\"/><triggertime value=\"" + (now.Hour + 1) % 24 + ":" + now.Minute + "\"/><weekdays value=\"" + today + "\"/>"));
+            string runs = oldFile(Path.Combine(dir, "today", "old.log"), 1600);
+            string notToday = oldFile(Path.Combine(dir, "tomorrow", "old.log"), 1600);
+            string notNow = oldFile(Path.Combine(dir, "later", "old.log"), 1600);
+
+            controller.checkTasks();
+            waitForRun(Path.Combine(dir, "today.txt"));
+
+            Assert.False(File.Exists(runs));
+            Assert.True(File.Exists(notToday));
+            Assert.True(File.Exists(notNow));
+            Assert.False(File.Exists(Path.Combine(dir, "tomorrow.txt")));
+        }
+
+        [Fact]
+        public void RepeatTaskRunsWhenItsIntervalDividesTheMinutesSinceMidnight()
+        {
+            DateTime now = thisMinute();
+            int minutes = now.Hour * 60 + now.Minute;
+            // An interval of the minutes since midnight plus one can't divide them until the next
+            // minute, which is beyond this test.
+            int other = minutes + 1;
+            Controller controller = readPlan(
+                folder("every", "<triggertime value=\"" + minutes / 60 + ":" + minutes % 60 + "\"/>"),
+                folder("other", "<triggertime value=\"" + other / 60 + ":" + other % 60 + "\"/>"));
+            string runs = oldFile(Path.Combine(dir, "every", "old.log"), 1600);
+            string waits = oldFile(Path.Combine(dir, "other", "old.log"), 1600);
+
+            controller.checkTasks();
+            waitForRun(Path.Combine(dir, "every.txt"));
+
+            Assert.False(File.Exists(runs));
+            Assert.True(File.Exists(waits));
+        }
+
+        [Fact]
+        public void ArchiveCopiesAFileUnderAFreeNameBeforeDeletingIt()
+        {
+            string archive = Path.Combine(dir, "archive");
+            Directory.CreateDirectory(archive);
+            File.WriteAllText(Path.Combine(archive, "a.b.log"), "first");
+            File.WriteAllText(Path.Combine(archive, "a(1).b.log"), "second");
+            Controller controller = readPlan(folder("data", "<archive value=\"true\"/><archivefolder value=\"" + archive + "\"/>"));
+            string old = oldFile(Path.Combine(dir, "data", "a.b.log"), 1600);
+
+            controller.checkTasks();
+            waitForRun(Path.Combine(dir, "data.txt"));
+
+            Assert.False(File.Exists(old));
+            Assert.Equal(old, File.ReadAllText(Path.Combine(archive, "a(2).b.log")));
+            Assert.Equal("first", File.ReadAllText(Path.Combine(archive, "a.b.log")));
+        }
+
+        [Fact]
+        public void TestModeLogsAndDeletesNothing()
+        {
+            Controller controller = readPlan(folder("data", "<testmode value=\"true\"/>"));
+            string old = oldFile(Path.Combine(dir, "data", "sub", "old.log"), 1600);
+
+            controller.checkTasks();
+            string log = waitForRun(Path.Combine(dir, "data.txt"));
+
+            Assert.True(File.Exists(old));
+            Assert.Contains("Deleting file " + old, log);
+            Assert.Contains("0 file(s) and 0 folder(s) deleted", log);
+        }
+    }
+}
