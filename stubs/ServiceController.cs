@@ -45,6 +45,12 @@ namespace System.ServiceProcess
             {
                 throw new InvalidOperationException("Cannot start service " + serviceName + ": " + exe + " not found.");
             }
+            // mono-service won't start while the lock file exists, even one that a service which
+            // failed or was killed left behind.
+            if (processId() == 0)
+            {
+                File.Delete(LockFile);
+            }
             // mono-service sends the service to the background and returns at once.
             Process.Start(new ProcessStartInfo("mono-service", "-l:" + LockFile + " " + exe) { UseShellExecute = false }).WaitForExit();
         }

@@ -63,19 +63,31 @@ namespace ProDeletorTests
         }
 
         /// <summary>
-        /// Waits for a task's log file to say that its run is done, and returns the log.
+        /// Waits for a file under folder that fits pattern to hold text, and returns that file's
+        /// text.
         /// </summary>
-        internal static string waitForRun(string logPath)
+        internal static string waitFor(string folder, string pattern, string text)
         {
             for (int i = 0; i < 300; i++)
             {
-                if (File.Exists(logPath) && File.ReadAllText(logPath).Contains("check is done"))
+                foreach (string file in Directory.GetFiles(folder, pattern, SearchOption.AllDirectories))
                 {
-                    return File.ReadAllText(logPath);
+                    if (File.ReadAllText(file).Contains(text))
+                    {
+                        return File.ReadAllText(file);
+                    }
                 }
                 Thread.Sleep(100);
             }
-            throw new TimeoutException("No run wrote " + logPath);
+            throw new TimeoutException("No " + pattern + " under " + folder + " says " + text);
+        }
+
+        /// <summary>
+        /// Waits for a task's run to write that it is done to its log file, and returns the log.
+        /// </summary>
+        private string waitForRun(string name)
+        {
+            return waitFor(dir, name + ".txt", "check is done");
         }
 
         /// <summary>
@@ -126,7 +138,7 @@ namespace ProDeletorTests
                 Registry.SetValue(key, "ControlFile", before ?? "");
             }
             ((Controller)field(service, "controller")).checkTasks();
-            string log = waitForRun(Path.Combine(dir, "data.txt"));
+            string log = waitForRun("data");
             typeof(ProDeletorService).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
 
             Assert.False(File.Exists(old));
@@ -154,7 +166,7 @@ namespace ProDeletorTests
             string notNow = oldFile(Path.Combine(dir, "later", "old.log"), 1600);
 
             controller.checkTasks();
-            waitForRun(Path.Combine(dir, "today.txt"));
+            waitForRun("today");
 
             Assert.False(File.Exists(runs));
             Assert.True(File.Exists(notToday));
@@ -177,7 +189,7 @@ namespace ProDeletorTests
             string waits = oldFile(Path.Combine(dir, "other", "old.log"), 1600);
 
             controller.checkTasks();
-            waitForRun(Path.Combine(dir, "every.txt"));
+            waitForRun("every");
 
             Assert.False(File.Exists(runs));
             Assert.True(File.Exists(waits));
@@ -194,7 +206,7 @@ namespace ProDeletorTests
             string old = oldFile(Path.Combine(dir, "data", "a.b.log"), 1600);
 
             controller.checkTasks();
-            waitForRun(Path.Combine(dir, "data.txt"));
+            waitForRun("data");
 
             Assert.False(File.Exists(old));
             Assert.Equal(old, File.ReadAllText(Path.Combine(archive, "a(2).b.log")));
@@ -208,7 +220,7 @@ namespace ProDeletorTests
             string old = oldFile(Path.Combine(dir, "data", "sub", "old.log"), 1600);
 
             controller.checkTasks();
-            string log = waitForRun(Path.Combine(dir, "data.txt"));
+            string log = waitForRun("data");
 
             Assert.True(File.Exists(old));
             Assert.Contains("Deleting file " + old, log);

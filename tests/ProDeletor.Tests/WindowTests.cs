@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ProDeletorGUI;
 using Xunit;
@@ -134,7 +135,7 @@ namespace ProDeletorTests
             Assert.Equal("0:1", task.scheduler.Trigger);
 
             controller.checkTasks();
-            ServiceTests.waitForRun(log);
+            ServiceTests.waitFor(dir, "log.txt", "check is done");
             Assert.False(File.Exists(old));
             Assert.True(File.Exists(young));
         }
@@ -144,10 +145,23 @@ namespace ProDeletorTests
         {
             TextBox status = control<TextBox>("serviceStatus");
             Assert.Equal("ProDeletor service is stopped", status.Text);
-            click("startService");
-            Assert.Equal("ProDeletor service running", status.Text);
-            click("stopService");
-            Assert.Equal("ProDeletor service is stopped", status.Text);
+            // The service takes the window's environment, so its event log entries land in dir.
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + dir);
+            try
+            {
+                click("startService");
+                Assert.Equal("ProDeletor service running", status.Text);
+                ServiceTests.waitFor(dir, "*.log", "ProDeletor service started");
+                // mono-service handles SIGTERM only once OnStart has returned.
+                Thread.Sleep(1000);
+                click("stopService");
+                Assert.Equal("ProDeletor service is stopped", status.Text);
+                ServiceTests.waitFor(dir, "*.log", "ProDeletor service stopped");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+            }
         }
     }
 }
