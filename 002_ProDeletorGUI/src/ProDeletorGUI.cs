@@ -286,7 +286,6 @@ namespace ProDeletorGUI
                 return; 
             }
             RegistryKey hklm = Registry.LocalMachine;
-            var per = new RegistryPermission(RegistryPermissionAccess.Read | RegistryPermissionAccess.Write, @"HKEY_LOCAL_MACHINE\SOFTWARE\ProDeletor");
             try
             {
                 // Picks the registry view by OS bitness, so a 32-bit process on 64-bit Windows
