@@ -105,11 +105,16 @@ namespace ProDeletorTests
                 + "<testmode value=\"false\"/><archive value=\"false\"/>" + more + "</folder>";
         }
 
-        private Controller readPlan(params string[] folders)
+        private string writePlan(params string[] folders)
         {
             string plan = Path.Combine(dir, "plan.xml");
             File.WriteAllText(plan, "<servicecontrol>" + string.Concat(folders) + "</servicecontrol>");
-            Controller controller = new Controller(plan);
+            return plan;
+        }
+
+        private Controller readPlan(params string[] folders)
+        {
+            Controller controller = new Controller(writePlan(folders));
             controller.readControlFile();
             return controller;
         }
@@ -117,8 +122,7 @@ namespace ProDeletorTests
         [Fact]
         public void StartReadsThePlanThatTheRegistryNamesAndItsRunDeletesOldMatchingFiles()
         {
-            string plan = Path.Combine(dir, "plan.xml");
-            File.WriteAllText(plan, "<servicecontrol>" + folder("data", "") + "</servicecontrol>");
+            string plan = writePlan(folder("data", ""));
             string old = oldFile(Path.Combine(dir, "data", "old.log"), 1600);
             string young = oldFile(Path.Combine(dir, "data", "young.log"), 1500);
             string unmatched = oldFile(Path.Combine(dir, "data", "old.txt"), 1600);
@@ -179,8 +183,7 @@ namespace ProDeletorTests
         {
             DateTime now = thisMinute();
             int minutes = now.Hour * 60 + now.Minute;
-            // An interval of the minutes since midnight plus one can't divide them until the next
-            // minute, which is beyond this test.
+            // An interval longer than the minutes since midnight does not divide them.
             int other = minutes + 1;
             Controller controller = readPlan(
                 folder("every", "<triggertime value=\"" + minutes / 60 + ":" + minutes % 60 + "\"/>"),
