@@ -158,8 +158,18 @@ namespace ProDeletor
         /// </summary>
         private void recursiveDelete(DirectoryInfo folder)
         {
-	       // Unlike the root, a failure here is not caught and aborts the whole run.
-	       DirectoryInfo[] subFolders = folder.GetDirectories();
+	       // As for the root, a folder that cannot be read is logged; it is then skipped.
+	       DirectoryInfo[] subFolders;
+
+	       try
+	       {
+		      subFolders = folder.GetDirectories();
+	       }
+	       catch
+	       {
+		      logFile.write("Target folder is unreachable.");
+		      return;
+	       }
 	       foreach (DirectoryInfo subFolder in subFolders)
 	       {
 		      recursiveDelete(subFolder);

@@ -113,6 +113,8 @@ namespace ProDeletorGUI
         private void listBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
             int i = listBox1.SelectedIndex;
+            // Clearing the list raises this with index -1, when no task is selected.
+            if (i < 0) return;
             taskSettings.Name = taskList.taskList[i].Name;
             taskSettings.Logging = taskList.taskList[i].Logging;
             taskSettings.LogPath = taskList.taskList[i].LogPath;
@@ -254,7 +256,14 @@ namespace ProDeletorGUI
             if (dr == DialogResult.OK)
             {
                 string fileName = saveFileDialog1.FileName;
-                taskList.writeControlFile(fileName);
+                try
+                {
+                    taskList.writeControlFile(fileName);
+                }
+                catch
+                {
+                    MessageBox.Show("Cannot save plan to " + fileName, "Save failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -290,14 +299,17 @@ namespace ProDeletorGUI
             {
                 // Picks the registry view by OS bitness, so a 32-bit process on 64-bit Windows
                 // reads the 64-bit hive.
-                RegistryKey localKey = Microsoft.Win32.RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
-                    Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
-                RegistryKey regsoftware = localKey.OpenSubKey(@"SOFTWARE\ProDeletor");
-                controlFile = regsoftware.GetValue("ControlFile").ToString();
+                using (RegistryKey localKey = Microsoft.Win32.RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
+                using (RegistryKey regsoftware = localKey.OpenSubKey(@"SOFTWARE\ProDeletor"))
+                {
+                    controlFile = regsoftware.GetValue("ControlFile").ToString();
+                }
             }
             catch
             {
                 MessageBox.Show(@"Cannot read registrykey 'HKLM/SOFTWARE/ProDeletor", "Registry read error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             try
             {

@@ -23,217 +23,222 @@ namespace ProDeletorGUI {
 
         // Read control file into task array
         public void readControlFile(string controlFile) {
-            // The reader is not closed here, so the file stays open until the reader is collected.
             XmlTextReader reader = new XmlTextReader(controlFile);
             // With no resolver, the reader does not fetch external resources that the file refers
             // to.
             reader.XmlResolver = null;
             string nodeValue;
-            while (reader.Read()) {
-                if (reader.IsStartElement()) {
-                    // Element names are lowercased before matching, so "Folder" and "folder" are
-                    // read the same way. Attribute names and values are not lowercased.
-                    string value = reader.Name.ToLower();
+            try {
+                while (reader.Read()) {
+                    if (reader.IsStartElement()) {
+                        // Element names are lowercased before matching, so "Folder" and "folder" are
+                        // read the same way. Attribute names and values are not lowercased.
+                        string value = reader.Name.ToLower();
 
-                    switch (value) {
-                        // A "folder" element with a path attribute starts a new task. Every later
-                        // element is applied to this task until the next folder, so the folder
-                        // element must come before its settings. A folder without a path does not
-                        // start a task.
-                        case "folder":
-                            nodeValue = reader["path"];
-                            if (nodeValue != null) {
-                                string folder = nodeValue;
-                                task = new Task();
-                                task.Folder = folder;
-                                taskList.Add(task);
-                            }
-                            break;
-                        case "logpath":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                task.LogPath = nodeValue;
-                            }
-                            break;
-                        case "filemask":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                task.FileMask = nodeValue;
-                            }
-                            break;
-                        case "name":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                task.Name = nodeValue;
-                            }
-                            break;
-                        case "recursion":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                // Any value other than "true", in any letter case, gives false.
-                                // "yes" and "1" therefore mean false.
-                                if (nodeValue.ToLower().CompareTo("true") == 0) {
-                                    task.Recursive = true;
+                        switch (value) {
+                            // A "folder" element with a path attribute starts a new task. Every later
+                            // element is applied to this task until the next folder, so the folder
+                            // element must come before its settings. A folder without a path does not
+                            // start a task.
+                            case "folder":
+                                nodeValue = reader["path"];
+                                if (nodeValue != null) {
+                                    string folder = nodeValue;
+                                    task = new Task();
+                                    task.Folder = folder;
+                                    taskList.Add(task);
                                 }
-                                else {
-                                    task.Recursive = false;
+                                break;
+                            case "logpath":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    task.LogPath = nodeValue;
                                 }
-                            }
-                            break;
-                        case "emptyfolders":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                if (nodeValue.ToLower().CompareTo("true") == 0) {
-                                    task.EmptyFolder = true;
+                                break;
+                            case "filemask":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    task.FileMask = nodeValue;
                                 }
-                                else {
-                                    task.EmptyFolder = false;
+                                break;
+                            case "name":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    task.Name = nodeValue;
                                 }
-                            }
-                            break;
-                        case "triggertime":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                // The value must be "h:m", and both parts go to Int32.Parse. "7:5"
-                                // sets Hour 7 and Minute 5. A missing colon or a non-number
-                                // throws, and this method does not catch the exception.
-                                string[] time = nodeValue.Split(new char[] { ':' });
-                                task.Hour = Int32.Parse(time[0]);
-                                task.Minute = Int32.Parse(time[1]);
-                            }
-                            break;
-                        case "keepdays":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                // Int32.Parse throws on text that is not a number. A number that
-                                // parses but is out of range is left to the task's own handling.
-                                task.KeepDays = Int32.Parse(nodeValue);
-                            }
-                            break;
-                        case "keephours":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                task.KeepHours = Int32.Parse(nodeValue);
-                            }
-                            break;
-                        case "keepminutes":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                task.KeepMinutes = Int32.Parse(nodeValue);
-                            }
-                            break;
-                        case "uselog":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                if (nodeValue.ToLower().CompareTo("true") == 0) {
-                                    task.Logging = true;
-                                }
-                                else {
-                                    task.Logging = false;
-                                }
-                            }
-                            break;
-                        case "testmode":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                if (nodeValue.ToLower().CompareTo("true") == 0) {
-                                    task.TestMode = true;
-                                }
-                                else {
-                                    task.TestMode = false;
-                                }
-                            }
-                            break;
-                        case "archive":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                if (nodeValue.ToLower().CompareTo("true") == 0) {
-                                    task.Archive = true;
-                                }
-                                else {
-                                    task.Archive = false;
-                                }
-                            }
-                            break;
-                        case "archivefolder":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                task.ArchiveFolder = nodeValue;
-                            }
-                            break;
-                        case "mode":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                // The numbers 0, 1 and 2 map to the three mode names. Any other
-                                // value leaves the task's Mode unchanged.
-                                if (nodeValue.CompareTo("0") == 0) {
-                                    task.Mode = "Last accessed";
-                                }
-                                else if (nodeValue.CompareTo("1") == 0) {
-                                    task.Mode = "Last modified";
-                                }
-                                else if (nodeValue.CompareTo("2") == 0) {
-                                    task.Mode = "Created";
-                                }
-                            }
-                            break;
-                        case "triggermode":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                // 0 means "Daily" and 1 means "Repeat". Any other value leaves
-                                // TriggerMode unchanged.
-                                if (nodeValue.CompareTo("0") == 0) {
-                                    task.TriggerMode = "Daily";
-                                }
-                                else if (nodeValue.CompareTo("1") == 0) {
-                                    task.TriggerMode = "Repeat";
-                                }
-                            }
-                            break;
-                        case "weekdays":
-                            nodeValue = reader["value"];
-                            if (nodeValue != null) {
-                                // The value is a comma list of day numbers from 1 for Monday to 7
-                                // for Sunday, for example "1,3,7". Entries are matched exactly, so
-                                // " 3" with a space is ignored. Days are only ever set to true
-                                // here, never cleared.
-                                string[] day = nodeValue.Split(new char[] { ',' });
-                                foreach (string dayNumber in day) {
-                                    if (dayNumber.CompareTo("1") == 0) {
-                                        task.Monday = true;
+                                break;
+                            case "recursion":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    // Any value other than "true", in any letter case, gives false.
+                                    // "yes" and "1" therefore mean false.
+                                    if (nodeValue.ToLower().CompareTo("true") == 0) {
+                                        task.Recursive = true;
                                     }
-                                    if (dayNumber.CompareTo("2") == 0) {
-                                        task.Tuesday = true;
-                                    }
-                                    if (dayNumber.CompareTo("3") == 0) {
-                                        task.Wednesday = true;
-                                    }
-                                    if (dayNumber.CompareTo("4") == 0) {
-                                        task.Thursday = true;
-                                    }
-                                    if (dayNumber.CompareTo("5") == 0) {
-                                        task.Friday = true;
-                                    }
-                                    if (dayNumber.CompareTo("6") == 0) {
-                                        task.Saturday = true;
-                                    }
-                                    if (dayNumber.CompareTo("7") == 0) {
-                                        task.Sunday = true;
+                                    else {
+                                        task.Recursive = false;
                                     }
                                 }
-                            }
-                            break;
+                                break;
+                            case "emptyfolders":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    if (nodeValue.ToLower().CompareTo("true") == 0) {
+                                        task.EmptyFolder = true;
+                                    }
+                                    else {
+                                        task.EmptyFolder = false;
+                                    }
+                                }
+                                break;
+                            case "triggertime":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    // The value must be "h:m", and both parts go to Int32.Parse. "7:5"
+                                    // sets Hour 7 and Minute 5. A missing colon or a non-number
+                                    // throws, and this method does not catch the exception.
+                                    string[] time = nodeValue.Split(new char[] { ':' });
+                                    task.Hour = Int32.Parse(time[0]);
+                                    task.Minute = Int32.Parse(time[1]);
+                                }
+                                break;
+                            case "keepdays":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    // Int32.Parse throws on text that is not a number. A number that
+                                    // parses but is out of range is left to the task's own handling.
+                                    task.KeepDays = Int32.Parse(nodeValue);
+                                }
+                                break;
+                            case "keephours":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    task.KeepHours = Int32.Parse(nodeValue);
+                                }
+                                break;
+                            case "keepminutes":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    task.KeepMinutes = Int32.Parse(nodeValue);
+                                }
+                                break;
+                            case "uselog":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    if (nodeValue.ToLower().CompareTo("true") == 0) {
+                                        task.Logging = true;
+                                    }
+                                    else {
+                                        task.Logging = false;
+                                    }
+                                }
+                                break;
+                            case "testmode":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    if (nodeValue.ToLower().CompareTo("true") == 0) {
+                                        task.TestMode = true;
+                                    }
+                                    else {
+                                        task.TestMode = false;
+                                    }
+                                }
+                                break;
+                            case "archive":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    if (nodeValue.ToLower().CompareTo("true") == 0) {
+                                        task.Archive = true;
+                                    }
+                                    else {
+                                        task.Archive = false;
+                                    }
+                                }
+                                break;
+                            case "archivefolder":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    task.ArchiveFolder = nodeValue;
+                                }
+                                break;
+                            case "mode":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    // The numbers 0, 1 and 2 map to the three mode names. Any other
+                                    // value leaves the task's Mode unchanged.
+                                    if (nodeValue.CompareTo("0") == 0) {
+                                        task.Mode = "Last accessed";
+                                    }
+                                    else if (nodeValue.CompareTo("1") == 0) {
+                                        task.Mode = "Last modified";
+                                    }
+                                    else if (nodeValue.CompareTo("2") == 0) {
+                                        task.Mode = "Created";
+                                    }
+                                }
+                                break;
+                            case "triggermode":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    // 0 means "Daily" and 1 means "Repeat". Any other value leaves
+                                    // TriggerMode unchanged.
+                                    if (nodeValue.CompareTo("0") == 0) {
+                                        task.TriggerMode = "Daily";
+                                    }
+                                    else if (nodeValue.CompareTo("1") == 0) {
+                                        task.TriggerMode = "Repeat";
+                                    }
+                                }
+                                break;
+                            case "weekdays":
+                                nodeValue = reader["value"];
+                                if (nodeValue != null) {
+                                    // The value is a comma list of day numbers from 1 for Monday to 7
+                                    // for Sunday, for example "1,3,7". Entries are matched exactly, so
+                                    // " 3" with a space is ignored. Days are only ever set to true
+                                    // here, never cleared.
+                                    string[] day = nodeValue.Split(new char[] { ',' });
+                                    foreach (string dayNumber in day) {
+                                        if (dayNumber.CompareTo("1") == 0) {
+                                            task.Monday = true;
+                                        }
+                                        if (dayNumber.CompareTo("2") == 0) {
+                                            task.Tuesday = true;
+                                        }
+                                        if (dayNumber.CompareTo("3") == 0) {
+                                            task.Wednesday = true;
+                                        }
+                                        if (dayNumber.CompareTo("4") == 0) {
+                                            task.Thursday = true;
+                                        }
+                                        if (dayNumber.CompareTo("5") == 0) {
+                                            task.Friday = true;
+                                        }
+                                        if (dayNumber.CompareTo("6") == 0) {
+                                            task.Saturday = true;
+                                        }
+                                        if (dayNumber.CompareTo("7") == 0) {
+                                            task.Sunday = true;
+                                        }
+                                    }
+                                }
+                                break;
+                        }
                     }
                 }
+            }
+            finally {
+                reader.Close();
             }
         }
 
         // Write task array to control file
         public void writeControlFile(string controlFile) {
+            XmlTextWriter writer = null;
             try {
                 // Passing a null encoding writes UTF-8 with no encoding declaration. Any existing
                 // file is replaced.
-                XmlTextWriter writer = new XmlTextWriter(controlFile, null);
+                writer = new XmlTextWriter(controlFile, null);
                 writer.Formatting = Formatting.Indented;
 
                 writer.WriteStartDocument();
@@ -388,9 +393,15 @@ namespace ProDeletorGUI {
                 writer.Close();
             }
             catch {
-                // Any failure while writing is only reported on the console, and the caller is not
-                // told. A file that was partly written can be left behind.
+                // Any failure while writing is reported on the console and passed on to the caller.
+                // A file that was partly written can be left behind.
                 Console.WriteLine("Error in writing file!");
+                throw;
+            }
+            finally {
+                if (writer != null) {
+                    writer.Close();
+                }
             }
         }
     }

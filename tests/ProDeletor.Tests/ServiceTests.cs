@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -26,7 +28,8 @@ namespace ProDeletorTests
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            // Also removes the folder with a backslash in its name, which Mono cannot reach.
+            Process.Start("rm", "-rf \"" + dir + "\"").WaitForExit();
         }
 
         /// <summary>
@@ -122,12 +125,19 @@ namespace ProDeletorTests
         [Fact]
         public void StartReadsThePlanThatTheRegistryNamesAndItsRunDeletesOldMatchingFiles()
         {
-            string plan = writePlan(folder("data", ""));
+            // Keep days with no keep minutes after them.
+            string plan = writePlan(folder("data", ""), "<folder path=\"" + Path.Combine(dir, "days") + "\"><filemask value=\"*.log\"/>"
+                + "<keepdays value=\"1\"/><logpath value=\"" + Path.Combine(dir, "days.txt") + "\"/><triggermode value=\"1\"/><triggertime value=\"0:1\"/></folder>");
             string old = oldFile(Path.Combine(dir, "data", "old.log"), 1600);
             string young = oldFile(Path.Combine(dir, "data", "young.log"), 1500);
             string unmatched = oldFile(Path.Combine(dir, "data", "old.txt"), 1600);
             string nested = oldFile(Path.Combine(dir, "data", "sub", "deeper", "old.tmp"), 1600);
             string kept = oldFile(Path.Combine(dir, "data", "kept", "young.tmp"), 10);
+            string daysOld = oldFile(Path.Combine(dir, "days", "old.log"), 1600);
+            string daysYoung = oldFile(Path.Combine(dir, "days", "young.log"), 10);
+            // A subfolder that cannot be read: none is denied to root, but MONO_IOMAP turns this
+            // name into a path that does not exist.
+            Process.Start("mkdir", "\"" + Path.Combine(dir, "data", "x\\y") + "\"").WaitForExit();
 
             const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\ProDeletor";
             object before = Registry.GetValue(key, "ControlFile", null);
@@ -143,6 +153,7 @@ namespace ProDeletorTests
             }
             ((Controller)field(service, "controller")).checkTasks();
             string log = waitForRun("data");
+            waitForRun("days");
             typeof(ProDeletorService).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
 
             Assert.False(File.Exists(old));
@@ -151,6 +162,8 @@ namespace ProDeletorTests
             Assert.True(File.Exists(young));
             Assert.True(File.Exists(unmatched));
             Assert.True(File.Exists(kept));
+            Assert.False(File.Exists(daysOld));
+            Assert.True(File.Exists(daysYoung));
             Assert.Contains("Deleting file " + old, log);
             Assert.Contains("2 file(s) and 2 folder(s) deleted", log);
         }
@@ -185,9 +198,15 @@ namespace ProDeletorTests
             int minutes = now.Hour * 60 + now.Minute;
             // An interval longer than the minutes since midnight does not divide them.
             int other = minutes + 1;
+            string every = "<triggertime value=\"" + minutes / 60 + ":" + minutes % 60 + "\"/>";
             Controller controller = readPlan(
-                folder("every", "<triggertime value=\"" + minutes / 60 + ":" + minutes % 60 + "\"/>"),
+                folder("busy", every),
+                folder("every", every),
                 folder("other", "<triggertime value=\"" + other / 60 + ":" + other % 60 + "\"/>"));
+            // A run of busy is still going, so it is not started again.
+            typeof(ProDeletor.Task).GetField("running", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(((List<ProDeletor.Task>)field(controller, "taskList"))[0], true);
+            string busy = oldFile(Path.Combine(dir, "busy", "old.log"), 1600);
             string runs = oldFile(Path.Combine(dir, "every", "old.log"), 1600);
             string waits = oldFile(Path.Combine(dir, "other", "old.log"), 1600);
 
@@ -196,6 +215,7 @@ namespace ProDeletorTests
 
             Assert.False(File.Exists(runs));
             Assert.True(File.Exists(waits));
+            Assert.True(File.Exists(busy));
         }
 
         [Fact]

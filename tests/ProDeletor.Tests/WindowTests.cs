@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using ProDeletorGUI;
 using Xunit;
 
@@ -41,6 +42,32 @@ namespace ProDeletorTests
             control<Button>(name).PerformClick();
         }
 
+        /// <summary>
+        /// Clicks a button and returns the captions of the message boxes that it shows, each closed
+        /// as it opens.
+        /// </summary>
+        private List<string> messages(string button)
+        {
+            List<string> captions = new List<string>();
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
+            closer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open != form)
+                    {
+                        captions.Add(open.Text);
+                        open.Close();
+                        break;
+                    }
+                }
+            };
+            closer.Start();
+            click(button);
+            closer.Dispose();
+            return captions;
+        }
+
         private TaskList taskList()
         {
             return (TaskList)ServiceTests.field(form, "taskList");
@@ -74,6 +101,8 @@ namespace ProDeletorTests
             Assert.Same(task, Assert.Single(taskList().taskList));
             Assert.Equal("Clean logs", Assert.Single(list.Items));
 
+            // What Windows raises when the list is cleared with a row selected.
+            list.SelectedIndex = -1;
             click("newPlan");
             Assert.Empty(list.Items);
             Assert.Empty(taskList().taskList);
@@ -138,6 +167,37 @@ namespace ProDeletorTests
             ServiceTests.waitFor(dir, "log.txt", "check is done");
             Assert.False(File.Exists(old));
             Assert.True(File.Exists(young));
+        }
+
+        [Fact]
+        public void ExportWritesThePlanWhereTheRegistryPointsAndRestartsTheService()
+        {
+            const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\ProDeletor";
+            string plan = Path.Combine(dir, "plan.xml");
+            string data = Path.Combine(dir, "data");
+            click("newTask");
+            taskList().taskList[0].Folder = data;
+            taskList().taskList[0].LogPath = Path.Combine(dir, "log.txt");
+            object before = Registry.GetValue(key, "ControlFile", null);
+            try
+            {
+                Registry.SetValue(key, "ControlFile", plan);
+                Assert.Equal(new[] { "Export succeed" }, messages("inProduction"));
+                Assert.Contains("path=\"" + data + "\"", File.ReadAllText(plan));
+                // mono-service handles SIGTERM only once OnStart has returned.
+                Thread.Sleep(1000);
+
+                // The running service is stopped, then the plan cannot be written.
+                Registry.SetValue(key, "ControlFile", Path.Combine(dir, "missing", "plan.xml"));
+                Assert.Equal(new[] { "Export failed" }, messages("inProduction"));
+
+                Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ProDeletor", true).DeleteValue("ControlFile");
+                Assert.Equal(new[] { "Registry read error" }, messages("inProduction"));
+            }
+            finally
+            {
+                Registry.SetValue(key, "ControlFile", before ?? "");
+            }
         }
 
         [Fact]
