@@ -47,7 +47,7 @@ namespace ProDeletorGUI
             this.savePlan = new System.Windows.Forms.Button();
             this.newTask = new System.Windows.Forms.Button();
             this.removeTask = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.about = new System.Windows.Forms.Button();
             this.groupBox1.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.groupBox3.SuspendLayout();
@@ -204,16 +204,16 @@ namespace ProDeletorGUI
             this.removeTask.UseVisualStyleBackColor = true;
             this.removeTask.Click += new System.EventHandler(this.removeTask_Click);
             // 
-            // button1
+            // about
             // 
-            this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.Location = new System.Drawing.Point(341, 29);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(22, 23);
-            this.button1.TabIndex = 15;
-            this.button1.Text = "?";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.about.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.about.Location = new System.Drawing.Point(341, 29);
+            this.about.Name = "about";
+            this.about.Size = new System.Drawing.Size(22, 23);
+            this.about.TabIndex = 15;
+            this.about.Text = "?";
+            this.about.UseVisualStyleBackColor = true;
+            this.about.Click += new System.EventHandler(this.about_Click);
             // 
             // ProDeletorGUI
             // 
@@ -221,7 +221,7 @@ namespace ProDeletorGUI
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(808, 431);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.about);
             this.Controls.Add(this.groupBox3);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.removeTask);
@@ -230,7 +230,7 @@ namespace ProDeletorGUI
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ProDeletorGUI";
             this.Text = "ProDeletor - Task Manager";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.ProDeletorGUI_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
@@ -258,6 +258,6 @@ namespace ProDeletorGUI
         private System.Windows.Forms.Button savePlan;
         private System.Windows.Forms.Button newTask;
         private System.Windows.Forms.Button removeTask;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button about;
     }
 }

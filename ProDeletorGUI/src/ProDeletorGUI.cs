@@ -31,7 +31,7 @@ namespace ProDeletorGUI
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void ProDeletorGUI_Load(object sender, EventArgs e)
         {
             sc = new ServiceController("ProDeletor");
             SetDisplay(sc);
@@ -375,7 +375,7 @@ namespace ProDeletorGUI
             return true;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void about_Click(object sender, EventArgs e)
         {
             AboutBox1 ab = new AboutBox1();
             ab.ShowDialog();
