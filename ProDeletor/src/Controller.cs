@@ -168,10 +168,10 @@ namespace ProDeletor
 			            task.deleter.TimeToKeep = keepminutes;
 			            break;
 		              case "triggermode":
-			            string mode2 = reader["value"];
-			            if (mode2 != null)
+			            string triggerMode = reader["value"];
+			            if (triggerMode != null)
 			            {
-			              if (Int32.Parse(mode2) == 0)
+			              if (Int32.Parse(triggerMode) == 0)
 			              {
 			                 task.scheduler.TriggerMode = false;
 			              } 
@@ -253,16 +253,16 @@ namespace ProDeletor
             {
                 if (!currentTask.scheduler.TriggerMode)     // timetrigger Mode
                 {
-                    if (int.Parse(dt.Minute.ToString()) == int.Parse(currentTask.scheduler.Trigger.Split(':')[1].ToString()))
+                    if (dt.Minute == int.Parse(currentTask.scheduler.Trigger.Split(':')[1]))
                     {
-                        if (int.Parse(dt.Hour.ToString()) == int.Parse(currentTask.scheduler.Trigger.Split(':')[0].ToString()))
+                        if (dt.Hour == int.Parse(currentTask.scheduler.Trigger.Split(':')[0]))
                         {
                             // A still-running task is not started again, here and in interval
                             // mode below.
                             if (currentTask.scheduler.weekDaysList[(int)dt.DayOfWeek] && !currentTask.Running)
                             {
-                                Thread thr1 = new Thread(currentTask.runTask);
-                                thr1.Start();
+                                Thread thread = new Thread(currentTask.runTask);
+                                thread.Start();
                                 // The pause lets the new thread set Running before other tasks are
                                 // examined.
                                 Thread.Sleep(1000);
@@ -274,8 +274,8 @@ namespace ProDeletor
                 {
                     // "H:M" becomes minutes, e.g. "1:30" gives 90; values of zero or less become
                     // 1.
-                    triggerTime   = int.Parse(currentTask.scheduler.Trigger.Split(':')[0].ToString()) * 60
-                                   + int.Parse(currentTask.scheduler.Trigger.Split(':')[1].ToString());
+                    triggerTime   = int.Parse(currentTask.scheduler.Trigger.Split(':')[0]) * 60
+                                   + int.Parse(currentTask.scheduler.Trigger.Split(':')[1]);
                     if (triggerTime < 1)
                     {
                        triggerTime = 1;
@@ -285,8 +285,8 @@ namespace ProDeletor
                     // on, and resets each day.
                     if (now % triggerTime == 0 && !currentTask.Running)
                     {
-                        Thread thr1 = new Thread(currentTask.runTask);
-                        thr1.Start();
+                        Thread thread = new Thread(currentTask.runTask);
+                        thread.Start();
                         Thread.Sleep(1000);
                     }
                 }

@@ -294,7 +294,6 @@ namespace ProDeletorGUI
             { 
                 return; 
             }
-            RegistryKey hklm = Registry.LocalMachine;
             try
             {
                 // Picks the registry view by OS bitness, so a 32-bit process on 64-bit Windows
